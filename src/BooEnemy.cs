@@ -12,6 +12,7 @@ public class BooEnemy : Enemy
     public Material sneak;
     public Material hide;
     bool attacking = false;
+    Transform randomTransform;
 
     // Speed at which to move (change in Unity editor)
     public float speed = 1f;
@@ -73,9 +74,9 @@ public class BooEnemy : Enemy
         {
             return;
         }
-        // When target is the player, this compares the enemy-to-player direction with the player's
-        // facing. Below -0.85 means the player looks at the enemy within about 32 degrees.
-        float dot = Vector3.Dot((target.position - transform.position).normalized, Singleton<GameManager>.Instance.playerInstance.transform.forward);
+        // This compares the enemy-to-player direction with the player's facing. Below -0.85 means
+        // the player looks at the enemy within about 32 degrees.
+        float dot = Vector3.Dot((Singleton<GameManager>.Instance.playerInstance.transform.position - transform.position).normalized, Singleton<GameManager>.Instance.playerInstance.transform.forward);
         
          if(!seen){
             render.material = sneak;
@@ -130,7 +131,7 @@ public class BooEnemy : Enemy
             agent.enabled = true;
             seen = false;
         }
-        agent.SetDestination(target.position);
+        if (agent.enabled) agent.SetDestination(target.position);
 
         // These will be helpful for debugging
         Debug.Log("Rabbit is " + currentState);
@@ -164,9 +165,8 @@ public class BooEnemy : Enemy
         // Calculate the random position
         Vector3 randomPosition = transform.position + randomDirection * Random.Range(0.0f, 5.0f);
 
-        // Create a new GameObject to hold the random position
-        GameObject randomTransformObject = new GameObject("RandomTransform");
-        Transform randomTransform = randomTransformObject.transform;
+        // Reuse one GameObject to hold the random position
+        if (!randomTransform) randomTransform = new GameObject("RandomTransform").transform;
         randomTransform.position = randomPosition;
         
 

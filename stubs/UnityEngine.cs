@@ -123,10 +123,7 @@ namespace UnityEngine.AI
         Vector3 destination;
         public float remainingDistance => (destination - transform.position).magnitude;
 
-        public void SetDestination(Vector3 target)
-        {
-            if (enabled) destination = target;
-        }
+        public void SetDestination(Vector3 target) => destination = target;
 
         internal void Move(float deltaTime)
         {

@@ -33,13 +33,14 @@ public class BooEnemyTests
     public void WanderPicksANewPointOnlyWithinThreshold()
     {
         var boo = Started(100);
+        var first = boo.target;
         var point = boo.target = new GameObject("Point").transform;
         boo.agent.SetDestination(point.position = new Vector3(0, 0, -10));
         Run(1);
         Assert.Same(point, boo.target);
         boo.transform.position = new Vector3(0, 0, -9);
         Run(1);
-        Assert.NotSame(point, boo.target);
+        Assert.Same(first, boo.target);
     }
 
     [Fact]
